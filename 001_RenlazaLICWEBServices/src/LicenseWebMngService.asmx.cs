@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Renlaza.LIC.Business.Facade;
 using System;
 using Renlaza.LIC.Common.Entities;
+using LicenseManager = Renlaza.LIC.Business.Facade.LicenseManager;
 
 
 namespace Renlaza.LIC.WEB.Services

@@ -26,10 +26,10 @@ namespace Telerik.RadSplitterUtils
 			XmlSchemaCollection xmlSchemas = new XmlSchemaCollection();
 			xmlSchemas.Add("", xsdDoc);
 			XmlTextReader rdr = new XmlTextReader(new MemoryStream(Encoding.ASCII.GetBytes(xmlDoc.OuterXml)));
-			// A null resolver stops external resources from being fetched.
+			// A null resolver here, and one without fallback on the validating reader, stop external resources from being fetched.
 			rdr.XmlResolver = null;
 			XmlValidatingReader vldr = new XmlValidatingReader(rdr);
-			vldr.XmlResolver = null;
+			vldr.XmlResolver = new System.Xml.Resolvers.XmlPreloadedResolver();
 			vldr.Schemas.Add(xmlSchemas);
 			// Without this handler, validation errors would throw instead of being recorded.
 			vldr.ValidationEventHandler += new ValidationEventHandler(ValidationErrorHandler);

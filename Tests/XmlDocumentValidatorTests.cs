@@ -1,0 +1,26 @@
+using System.IO;
+using System.Xml;
+using Telerik.RadSplitterUtils;
+using Xunit;
+
+public class XmlDocumentValidatorTests
+{
+	readonly XmlDocumentValidator validator = new XmlDocumentValidator();
+
+	bool Validate(string xml)
+	{
+		XmlDocument xmlDoc = new XmlDocument();
+		xmlDoc.LoadXml(xml);
+		return validator.ValidateDocument(xmlDoc, new XmlTextReader(new StringReader("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='n' type='xs:int'/></xs:schema>")));
+	}
+
+	[Fact]
+	public void ValidPassesInvalidFailsAndValidPassesAgain()
+	{
+		Assert.True(Validate("<n>1</n>"));
+		Assert.Equal("", validator.LastValidationMessage);
+		Assert.False(Validate("<n>x</n>"));
+		Assert.NotEqual("", validator.LastValidationMessage);
+		Assert.True(Validate("<n>1</n>"));
+	}
+}
