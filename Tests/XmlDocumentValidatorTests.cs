@@ -11,16 +11,16 @@ public class XmlDocumentValidatorTests
 	{
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.LoadXml(xml);
-		return validator.ValidateDocument(xmlDoc, new XmlTextReader(new StringReader("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='n' type='xs:int'/></xs:schema>")));
+		return validator.ValidateDocument(xmlDoc, new XmlTextReader(new StringReader("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='ñ' type='xs:int'/></xs:schema>")));
 	}
 
 	[Fact]
 	public void ValidPassesInvalidFailsAndValidPassesAgain()
 	{
-		Assert.True(Validate("<n>1</n>"));
+		Assert.True(Validate("<ñ>1</ñ>"));
 		Assert.Equal("", validator.LastValidationMessage);
-		Assert.False(Validate("<n>x</n>"));
+		Assert.False(Validate("<ñ>x</ñ>"));
 		Assert.NotEqual("", validator.LastValidationMessage);
-		Assert.True(Validate("<n>1</n>"));
+		Assert.True(Validate("<ñ>1</ñ>"));
 	}
 }

@@ -25,7 +25,7 @@ namespace Telerik.RadSplitterUtils
 			ClearValidationResult();
 			XmlSchemaCollection xmlSchemas = new XmlSchemaCollection();
 			xmlSchemas.Add("", xsdDoc);
-			XmlTextReader rdr = new XmlTextReader(new MemoryStream(Encoding.ASCII.GetBytes(xmlDoc.OuterXml)));
+			XmlTextReader rdr = new XmlTextReader(new StringReader(xmlDoc.OuterXml));
 			// A null resolver here, and one without fallback on the validating reader, stop external resources from being fetched.
 			rdr.XmlResolver = null;
 			XmlValidatingReader vldr = new XmlValidatingReader(rdr);
