@@ -1,4 +1,3 @@
-using System.Text;
 using System.IO;
 using System.Xml;
 using System.Xml.Schema;
